@@ -74,7 +74,7 @@ namespace SELVOLIN.Utli
         {
             if (NewHouseAlready.Keys.Contains(Source.ToString()))
             {
-                return NewHouseAlready[Source.ToString()].Contains(Sourcelink);
+                lock (NewHouseAlready[Source.ToString()]) return NewHouseAlready[Source.ToString()].Contains(Sourcelink);
             }
             else
             {
@@ -89,7 +89,7 @@ namespace SELVOLIN.Utli
         {
             if (NewHouseAlready.Keys.Contains(Source.ToString()))
             {
-                NewHouseAlready[Source.ToString()].Add(Sourcelink);
+                lock (NewHouseAlready[Source.ToString()]) NewHouseAlready[Source.ToString()].Add(Sourcelink);
             }
         }
         /// <summary>
@@ -100,7 +100,7 @@ namespace SELVOLIN.Utli
         {
             if (PhoneAlready.Keys.Contains(municipality.ToString()))
             {
-                return PhoneAlready[municipality.ToString()].Contains(Phone);
+                lock (PhoneAlready[municipality.ToString()]) return PhoneAlready[municipality.ToString()].Contains(Phone);
             }
             else
             {
@@ -115,7 +115,7 @@ namespace SELVOLIN.Utli
         {
             if (PhoneAlready.Keys.Contains(municipality.ToString()))
             {
-                PhoneAlready[municipality.ToString()].Add(Phone);
+                lock (PhoneAlready[municipality.ToString()]) PhoneAlready[municipality.ToString()].Add(Phone);
             }
         }
 
@@ -127,15 +127,15 @@ namespace SELVOLIN.Utli
         {
             if (LPAlready.Keys.Contains(LpLywz))
             {
-                return LPAlready[LpLywz].Contains(LpWebID.ToString());
+                lock (LPAlready[LpLywz]) return LPAlready[LpLywz].Contains(LpWebID.ToString());
             }
             else
             {
-                // If another thread adds the key first, TryAdd keeps that thread's list and this
-                // seeded list is dropped.
+                // If another thread adds the key first, TryAdd keeps that thread's list and the
+                // ID is added to it instead.
                 List<string> li = new List<string>();
                 li.Add(LpWebID.ToString());
-                LPAlready.TryAdd(LpLywz, li);
+                if (!LPAlready.TryAdd(LpLywz, li)) AddAlreadyLP(LpLywz, LpWebID);
                 return false;
             }
         }
@@ -146,7 +146,7 @@ namespace SELVOLIN.Utli
         {
             if (LPAlready.Keys.Contains(LpLywz))
             {
-                LPAlready[LpLywz].Add(LpWebID.ToString());
+                lock (LPAlready[LpLywz]) LPAlready[LpLywz].Add(LpWebID.ToString());
             }
         }
 
@@ -163,7 +163,7 @@ namespace SELVOLIN.Utli
             // unseen.
             if (already.Keys.Contains(webname))
             {
-                return already[webname].Contains(fromurl);
+                lock (already[webname]) return already[webname].Contains(fromurl);
             }
             else
             {
@@ -179,7 +179,7 @@ namespace SELVOLIN.Utli
         {
             if (already.Keys.Contains(webname))
             {
-                already[webname].Add(fromurl);
+                lock (already[webname]) already[webname].Add(fromurl);
             }
         }
 
@@ -191,7 +191,7 @@ namespace SELVOLIN.Utli
         {
             if (Updatealready.Keys.Contains(webname))
             {
-                Updatealready[webname].Add(fromurl);
+                lock (Updatealready[webname]) Updatealready[webname].Add(fromurl);
             }
         }
 
@@ -199,7 +199,7 @@ namespace SELVOLIN.Utli
         {
             if (Updatealready.Keys.Contains(webname))
             {
-                return Updatealready[webname].Contains(fromurl);
+                lock (Updatealready[webname]) return Updatealready[webname].Contains(fromurl);
             }
             else
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using SELVOLIN.Utli;
 using Xunit;
 
@@ -13,6 +14,14 @@ public class CacheTests
         Cache.AddAlready("listing", "u1");
         Assert.True(Cache.CheckExist("listing", "u1"));
         Assert.False(Cache.CheckExist("listing", "u2"));
+
+        // Crawler threads adding to the same web name at once lose no URL.
+        Cache.CheckExist("threads", "");
+        Action add = () => { for (int i = 0; i < 200000; i++) Cache.AddAlready("threads", i.ToString()); };
+        var threads = new[] { new Thread(() => add()), new Thread(() => add()) };
+        foreach (var t in threads) t.Start();
+        foreach (var t in threads) t.Join();
+        Assert.Equal(400000, Cache.already["threads"].Count);
     }
 
     [Fact]
