@@ -72,13 +72,13 @@ namespace SELVOLIN.Utli
         /// </summary>
         public static bool CheckNewHouseExist(string Source ,string Sourcelink)
         {
-            if (NewHouseAlready.Keys.Contains(Source.ToString()))
+            if (NewHouseAlready.Keys.Contains(Source))
             {
-                lock (NewHouseAlready[Source.ToString()]) return NewHouseAlready[Source.ToString()].Contains(Sourcelink);
+                lock (NewHouseAlready[Source]) return NewHouseAlready[Source].Contains(Sourcelink);
             }
             else
             {
-                NewHouseAlready.TryAdd(Source.ToString(), new List<string>());
+                NewHouseAlready.TryAdd(Source, new List<string>());
                 return false;
             }
         }
@@ -87,9 +87,9 @@ namespace SELVOLIN.Utli
         /// </summary>
         public static void AddAlreadyNewHouse(string Source,string Sourcelink)
         {
-            if (NewHouseAlready.Keys.Contains(Source.ToString()))
+            if (NewHouseAlready.Keys.Contains(Source))
             {
-                lock (NewHouseAlready[Source.ToString()]) NewHouseAlready[Source.ToString()].Add(Sourcelink);
+                lock (NewHouseAlready[Source]) NewHouseAlready[Source].Add(Sourcelink);
             }
         }
         /// <summary>
