@@ -133,9 +133,7 @@ namespace SELVOLIN.Utli
             {
                 // If another thread adds the key first, TryAdd keeps that thread's list and the
                 // ID is added to it instead.
-                List<string> li = new List<string>();
-                li.Add(LpWebID.ToString());
-                if (!LPAlready.TryAdd(LpLywz, li)) AddAlreadyLP(LpLywz, LpWebID);
+                if (!LPAlready.TryAdd(LpLywz, new List<string> { LpWebID.ToString() })) AddAlreadyLP(LpLywz, LpWebID);
                 return false;
             }
         }
@@ -214,8 +212,7 @@ namespace SELVOLIN.Utli
         /// </summary>
         public static void RemoveMonitor()
         {
-            string s;
-            _monitorTask.TryTake(out s);
+            _monitorTask.TryTake(out _);
         }
 
     }
